@@ -1,0 +1,13 @@
+using System;
+
+namespace SystrayComponent.Models
+{
+    /// <summary>
+    /// The value is typed object, so value types are boxed.
+    /// </summary>
+    public struct Command
+    {
+        public string key;
+        public Object value;
+    }
+}
