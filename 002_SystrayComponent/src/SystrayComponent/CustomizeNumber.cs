@@ -16,6 +16,7 @@ namespace SystrayComponent
         MCJ = 11,
         Welvolin = 17,
         Elsavia = 18,
+        SOLRELOR = 19,
         Daten = 21,
         Fenvebex = 22,
         Cyberex = 23,
@@ -47,5 +48,8 @@ namespace SystrayComponent
         Monster_GX = 58,
         ZENDALIX = 60,
         DAC = 61,
+        CYBELIO = 62,
+        QUADATIX = 63,
+        Zendefen = 64,
     }
 }

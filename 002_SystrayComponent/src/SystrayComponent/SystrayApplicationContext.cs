@@ -18,6 +18,7 @@ using WDI = Windows.ApplicationModel;
 using Windows.ApplicationModel.Core;
 using Microsoft.Win32;
 using SystrayComponent.Models;
+using UWP_Refactor.Models;
 
 namespace SystrayComponent
 {

@@ -1,6 +1,6 @@
 using System;
 
-namespace SystrayComponent.Models
+namespace UWP_Refactor.Models
 {
     /// <summary>
     /// The value is typed object, so value types are boxed.

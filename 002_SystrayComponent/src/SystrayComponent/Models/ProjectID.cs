@@ -1,4 +1,4 @@
-namespace SystrayComponent.Models
+namespace UWP_Refactor.Models
 {
     /// <summary>
     /// Numbered implicitly from 0, so inserting a member shifts every later value.

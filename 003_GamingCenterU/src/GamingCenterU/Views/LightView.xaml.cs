@@ -13,6 +13,7 @@ using UWP_Refactor.ViewModels;
 using UWP_Refactor;
 using System.Windows.Media.Animation;
 using static UWP_Refactor.Utility;
+using ControlCenter_PRIDARA.Views_Pridara;
 
 namespace GamingCenterU.Views
 {

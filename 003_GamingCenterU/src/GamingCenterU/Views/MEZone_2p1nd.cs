@@ -10,7 +10,7 @@ namespace GamingCenterU.Views
         /// <summary>
         /// Passes grid and panel to the base unchanged.
         /// </summary>
-        public MEZone_2p1nd(Grid grid, StackPanel panel) : base(grid, panel)
+        public MEZone_2p1nd(Grid grid, StackPanel panel) : base(grid, panel, null)
         {
 
         }

@@ -343,7 +343,7 @@ namespace GamingCenterU.Views
                 ColorBuffer = colorlist.ToArray()
             };
             // Sending comes first, so the local save cannot delay or block the effect.
-            this.viewModel.SendTopicToServer(this.keyBoardTopic, KeboardStatus);
+            this.viewModel.SendTopicToServer(keyBoardTopic, KeboardStatus);
             try
             {
                 // A failed save is ignored and leaves the sent effect unchanged.

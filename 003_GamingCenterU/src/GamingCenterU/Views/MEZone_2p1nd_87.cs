@@ -382,7 +382,7 @@ namespace GamingCenterU.Views
                 ColorBuffer = colorlist.ToArray()
             };
             // The effect is sent before saving, so the save never holds it back.
-            this.viewModel.SendTopicToServer(this.keyBoardTopic, KeboardStatus);
+            this.viewModel.SendTopicToServer(keyBoardTopic, KeboardStatus);
             try
             {
                 // A storage failure is ignored; the sent effect and the in-memory colours stay as

@@ -473,6 +473,8 @@ namespace UWP_Refactor.ViewModels
             }
         }
 
+        public bool LORRITORSupport { get; set; }
+
         private bool _ESISupport;
 
         public bool ESISupport

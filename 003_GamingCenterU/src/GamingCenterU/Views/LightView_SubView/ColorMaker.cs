@@ -181,5 +181,22 @@ namespace GamingCenterU.Views.LightView_SubView
                 return colorMaperc;
             }
         }
+
+        /// <summary>
+        /// The repository names no Elsavia palette; it takes the seven-colour spectrum that
+        /// GetSOLRELOR_PRIDARAColorList gives other projects.
+        /// </summary>
+        public List<System.Windows.Media.Color> GetElsaViaColorList()
+        {
+            return GetSOLRELOR_PRIDARAColorList(ProjectID.None);
+        }
+
+        /// <summary>
+        /// The repository names no ESI palette; it takes the same seven-colour spectrum.
+        /// </summary>
+        public List<System.Windows.Media.Color> GetESIColorList()
+        {
+            return GetSOLRELOR_PRIDARAColorList(ProjectID.None);
+        }
     }
 }

@@ -1,0 +1,12 @@
+using System.ServiceProcess;
+
+namespace MQTTService
+{
+    static class Program
+    {
+        static void Main()
+        {
+            ServiceBase.Run(new Service1());
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace UWP_Refactor.Models
+{
+    /// <summary>
+    /// Marks a class that raises ChangedHandler callbacks; it asks for no members.
+    /// </summary>
+    interface ChangedListener
+    {
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using uPLibrary.Networking.M2Mqtt;
+using UWP_Refactor.DataService;
+using UWP_Refactor.Helpers;
+using UWP_Refactor.Models;
+using UWP_Refactor.ViewModels;
+using Xunit;
+
+// GamingCenterU's view models (003) as the program joins them: the shared MQTTDatsService on the
+// broker that the fixture runs, other parties played by M2Mqtt clients on plugin accounts.
+[Collection("Broker")]
+public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewModelService>
+{
+    // The service stays up for this class and closes after it, so that its broker id
+    // (UWPClient_<process id % 20>) cannot drop another class's UWPClient login later on.
+    public class ViewModelService : IDisposable
+    {
+        public void Dispose() { MQTTDatsService.Instance.Dispose(); }
+    }
+
+    readonly List<MqttClient> clients = new List<MqttClient>();
+
+    public void Dispose()
+    {
+        foreach (var client in clients)
+            if (client.IsConnected) client.Disconnect();
+    }
+
+    MqttClient Plugin(int i)
+    {
+        var client = new MqttClient(BrokerFixture.Host, BrokerFixture.Port);
+        clients.Add(client);
+        Assert.Equal(0, client.Connect("PluginClient_" + i, "PluginClient_User_" + i, "PluginClient_PwdPASSWORD_PLACEHOLDER_" + i));
+        return client;
+    }
+
+    static byte[] Utf8(string text) { return Encoding.UTF8.GetBytes(text); }
+
+    [Fact]
+    public void MainPageTakesLanguagesAndVersionFromTheBroker()
+    {
+        var viewModel = MainPageViewModel.CreateInstance;
+        var backend = Plugin(17);
+        // published until the view model shows it, as the service's subscriptions may still be on their way
+        Assert.True(BrokerFixture.Wait(() =>
+        {
+            backend.Publish("Languages/Info", Utf8("{\"LanguageList\":\"en-us, ko-kr\"}"), 0, false);
+            return string.Join("|", viewModel.GetLanguages().ToArray()) == "en-us|ko-kr";
+        }));
+        Assert.True(BrokerFixture.Wait(() =>
+        {
+            backend.Publish("Customize/Info", Utf8("{\"AppVersion\":\"1.2.3,build 7\",\"CustomizeTarget\":\"17\"}"), 0, false);
+            return viewModel.VersionNumber == "1.2.3";
+        }));
+    }
+
+    [Fact]
+    public void SendNumbersTopicToServerPublishesEachCommandInOrder()
+    {
+        var listener = Plugin(18);
+        var received = new BlockingCollection<string>();
+        listener.MqttMsgPublishReceived += (s, e) => { if (e.Message.Length > 0) received.Add(e.Topic + " " + Encoding.UTF8.GetString(e.Message)); };
+        string[] topics = { "Setting/Control", "System/Control", "Customize/Control", "Test/Probe" };
+        listener.Subscribe(topics, new byte[] { 0, 0, 0, 0 });
+        listener.Publish("Test/Probe", Utf8("{}"), 0, false);
+        string got;
+        Assert.True(received.TryTake(out got, 5000));
+        Assert.True(BrokerFixture.Wait(() => MQTTDatsService.Instance.Connected));
+
+        MainPageViewModel.CreateInstance.SendNumbersTopicToServer(new List<Command>
+        {
+            new Command { key = "Setting/Control", value = new { Action = "GETSTATUS" } },
+            new Command { key = "System/Control", value = new { Action = "System_OFF" } },
+            new Command { key = "Customize/Control", value = new { Action = "GETSUPPORT" } },
+        });
+        try
+        {
+            foreach (var expected in new[] { "Setting/Control {\"Action\":\"GETSTATUS\"}", "System/Control {\"Action\":\"System_OFF\"}", "Customize/Control {\"Action\":\"GETSUPPORT\"}" })
+            {
+                Assert.True(received.TryTake(out got, 5000));
+                Assert.Equal(expected, got);
+            }
+        }
+        finally
+        {
+            // the view model publishes its commands retained; an empty retained message clears them
+            foreach (var topic in topics) listener.Publish(topic, new byte[0], 0, true);
+        }
+    }
+
+    [Fact]
+    public void SavedSettingIsReadBackAndAKeyNeverSavedReadsAsDefault()
+    {
+        string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Settings", "KeyboardSwitch.xml");
+        bool existed = File.Exists(file);
+        var viewModel = LightViewModel.CreateInstance;
+        try
+        {
+            viewModel.KEYBOARDSwitch = true;
+            viewModel.SavePoweSwitch();
+            Assert.True(BrokerFixture.Wait(() => SettingsStorageExtensions.ReadAsync<bool>("KeyboardSwitch").Result));
+
+            // the view model's own start-up read, as its constructor runs it
+            viewModel.KEYBOARDSwitch = false;
+            typeof(LightViewModel).GetMethod("InitalizeKeyboardSwtich", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewModel, null);
+            Assert.True(BrokerFixture.Wait(() => viewModel.KEYBOARDSwitch));
+
+            string neverSaved = "NeverSaved_" + Guid.NewGuid().ToString("N");
+            Assert.Null(SettingsStorageExtensions.ReadAsync<string>(neverSaved).Result);
+            Assert.Equal(0, SettingsStorageExtensions.ReadAsync<int>(neverSaved).Result);
+        }
+        finally
+        {
+            if (!existed) File.Delete(file);
+        }
+    }
+}
