@@ -71,6 +71,9 @@ public class ServiceTests : IDisposable
 
     static byte[] Utf8(string text) { return Encoding.UTF8.GetBytes(text); }
 
+    // a UWPClient index that the programs' own data services (UWPClient_<process id % 20>) do not hold
+    static readonly int FreeUwp = (System.Diagnostics.Process.GetCurrentProcess().Id + 1) % 20;
+
     [Theory]
     [InlineData("UWPClient_0", "UWPClient_User_0", "UWPClient_PwdPASSWORD_PLACEHOLDER_0", 0)]
     [InlineData("UWPClient_0", "UWPClient_User_0", "UWPClient_PwdPASSWORD_PLACEHOLDER_1", 4)]
@@ -85,8 +88,9 @@ public class ServiceTests : IDisposable
     {
         string password = Guid.NewGuid().ToString("N");
         string encrypted = StringEncrypt.aesEncryptBase64(password, "<DECRYPT_KEY>");
-        Account("UWPClient", 1).Publish("Service/SetPassword", Utf8("{\"username\":\"remote\",\"password\":\"" + password + "\"}"), 1, false);
+        Account("UWPClient", FreeUwp).Publish("Service/SetPassword", Utf8("{\"username\":\"remote\",\"password\":\"" + password + "\"}"), 1, false);
         Assert.True(BrokerFixture.Wait(() => Connect("AnyId", "remote", encrypted, RemoteRelay()) == 0));
+        Assert.Equal(2, Connect("AnyId", "remote", StringEncrypt.aesEncryptBase64("wrong", "<DECRYPT_KEY>"), RemoteRelay()));
 
         Dispose();
         broker.Stop();
@@ -97,7 +101,7 @@ public class ServiceTests : IDisposable
     [Fact]
     public void FWBufferWritesThroughNvramVariable()
     {
-        Account("MyTray", 0).Publish("Service/FWBuffer", Utf8("{\"mode\":\"UInt16\",\"name\":\"TestFwVar\",\"data\":4660}"), 1, false);
+        Account("MyKeyboard", 3).Publish("Service/FWBuffer", Utf8("{\"mode\":\"UInt16\",\"name\":\"TestFwVar\",\"data\":4660}"), 1, false);
         Assert.True(BrokerFixture.Wait(() => Equals(NvramVariable.GetFwVarsBuf("TestFwVar"), (ushort)4660)));
     }
 
@@ -120,7 +124,7 @@ public class ServiceTests : IDisposable
     public void PublishTopicReachesSubscriber()
     {
         string topic = "Test/Server/" + Guid.NewGuid().ToString("N"), got;
-        var received = Subscribe(Account("MyTray", 1), topic);
+        var received = Subscribe(Account("MyKeyboard", 4), topic);
         MQTTServer.Instance().PublishTopic(topic, new { Mode = "Turbo" }, MqttQualityOfServiceLevel.AtLeastOnce);
         Assert.True(received.TryTake(out got, 5000));
         Assert.Equal("{\"Mode\":\"Turbo\"}", got);
@@ -131,9 +135,9 @@ public class ServiceTests : IDisposable
     {
         var raised = new BlockingCollection<string>();
         MQTTServer.Instance().ClientMessage += (id, topic, data) => raised.Add(id + " " + topic + " " + data);
-        Account("UWPClient", 2).Publish("Service/SetExitCommand", Utf8("exit"), 1, false);
+        Account("UWPClient", FreeUwp).Publish("Service/SetExitCommand", Utf8("exit"), 1, false);
         string got;
         Assert.True(raised.TryTake(out got, 5000));
-        Assert.Equal("UWPClient_2 Service/SetExitCommand exit", got);
+        Assert.Equal("UWPClient_" + FreeUwp + " Service/SetExitCommand exit", got);
     }
 }

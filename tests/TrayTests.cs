@@ -235,7 +235,7 @@ public class TrayTests : IDisposable
         Assert.Same(Resources.gamingcenter_STD, icon());
 
         // the strings are read again from the file of the language asked for
-        PublishUntil(backend, "Languages/Control", "{\"Lang\":\"de-de\"}", () => { t.CloseBoxes(); lock (t.Boxes) return t.Boxes.Any(b => b.Contains("de-de.resx")); });
+        PublishUntil(backend, "Languages/Control", "{\"Command\":\"SET\",\"Language\":\"de-de\"}", () => { t.CloseBoxes(); lock (t.Boxes) return t.Boxes.Any(b => b.Contains("de-de.resx")); });
         Assert.Equal("de-de", t.Field<string>("m_sLang"));
         Assert.Contains("en-us.resx", t.Boxes[0]);
     }

@@ -433,9 +433,9 @@ namespace SystrayComponent
 
                         // Reloads both string sources in the same order as at startup, so JSON
                         // values still override resx values.
-                        if (cmdModel.Lang != null)
+                        if (cmdModel.Language != null)
                         {
-                            m_sLang = Convert.ToString(cmdModel.Lang);
+                            m_sLang = Convert.ToString(cmdModel.Language);
                             LoadResourceLanguage(m_sLang);
                             LoadJsonLanguage(m_sLang);
                         }
