@@ -27,12 +27,9 @@ public class BrokerFixture : IDisposable
     public BrokerFixture()
     {
         // HKLM of the tests lives in an empty folder of their own (Mono reads the variable at its first registry access)
-        if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
-        {
-            string registry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry");
-            if (Directory.Exists(registry)) Directory.Delete(registry, true);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
-        }
+        string registry = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registry");
+        if (Directory.Exists(registry)) Directory.Delete(registry, true);
+        Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
         Start();
     }
 

@@ -95,7 +95,7 @@ public class ServiceTests : IDisposable
         Dispose();
         broker.Stop();
         broker.Start();
-        Assert.Equal(0, Connect("AnyId", "remote", encrypted, RemoteRelay()));
+        Assert.True(BrokerFixture.Wait(() => Connect("AnyId", "remote", encrypted, RemoteRelay()) == 0));
     }
 
     [Fact]

@@ -97,7 +97,7 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
     public void SavedSettingIsReadBackAndAKeyNeverSavedReadsAsDefault()
     {
         string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Settings", "KeyboardSwitch.xml");
-        bool existed = File.Exists(file);
+        string before = File.Exists(file) ? File.ReadAllText(file) : null;
         var viewModel = LightViewModel.CreateInstance;
         try
         {
@@ -116,7 +116,7 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
         }
         finally
         {
-            if (!existed) File.Delete(file);
+            if (before != null) File.WriteAllText(file, before); else File.Delete(file);
         }
     }
 }

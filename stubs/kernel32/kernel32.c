@@ -91,7 +91,7 @@ static char *key_value(char *line, const char *key)
 
 int64_t WritePrivateProfileString(const uint16_t *section, const uint16_t *key, const uint16_t *val, const uint16_t *path)
 {
-    char *sec = narrow(section), *k = narrow(key), *v = narrow(val), *file = unix_path(path);
+    char *sec = narrow(section), *k = narrow(key), *v = val ? narrow(val) : NULL, *file = unix_path(path);
     char **lines = NULL, *line = NULL;
     size_t cap = 0, n = 0;
     int in = 0, found_section = 0;
@@ -114,14 +114,15 @@ int64_t WritePrivateProfileString(const uint16_t *section, const uint16_t *key, 
     }
     if (f) fclose(f);
     free(line);
-    /* the key replaces its line, or goes at the end of its section, or into a new section at the end */
+    /* the key replaces its line, or goes at the end of its section, or into a new section at the end;
+       a NULL value deletes the key */
     int ok = (f = fopen(file, "w")) != NULL;
     for (size_t i = 0; ok && i < n; i++) {
-        if ((long)i == key_line) fprintf(f, "%s=%s\n", k, v);
+        if ((long)i == key_line) { if (v) fprintf(f, "%s=%s\n", k, v); }
         else fprintf(f, "%s%s", lines[i], strchr(lines[i], '\n') ? "" : "\n");
-        if (key_line < 0 && (long)i == section_end) fprintf(f, "%s=%s\n", k, v);
+        if (v && key_line < 0 && (long)i == section_end) fprintf(f, "%s=%s\n", k, v);
     }
-    if (ok && !found_section) fprintf(f, "[%s]\n%s=%s\n", sec, k, v);
+    if (ok && v && !found_section) fprintf(f, "[%s]\n%s=%s\n", sec, k, v);
     if (f) ok = fclose(f) == 0;
     for (size_t i = 0; i < n; i++) free(lines[i]);
     free(lines); free(sec); free(k); free(v); free(file);

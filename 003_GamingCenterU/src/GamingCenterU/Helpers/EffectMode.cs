@@ -2,7 +2,8 @@ namespace GamingCenterU.Helpers
 {
     /// <summary>
     /// Key styles for MEZoneLayout.SetInitlizationKeyBoard, named by the key they draw; the
-    /// numbers are the ones MEZone_2nd_102 passes for the same keys.
+    /// numbers are the ones MEZone_2nd_102 passes for the same keys, except LogoRailing, which
+    /// has no counterpart there.
     /// </summary>
     static class EffectMode
     {

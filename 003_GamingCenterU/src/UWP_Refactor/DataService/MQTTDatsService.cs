@@ -51,11 +51,13 @@ namespace UWP_Refactor.DataService
         {
             add
             {
+                bool connected;
                 lock (_InstanceLock)
                 {
                     _ClientConnectionEvent += value;
+                    connected = Connected;
                 }
-                if (Connected)
+                if (connected)
                 {
                     value(true);
                 }
@@ -110,16 +112,23 @@ namespace UWP_Refactor.DataService
                         newClient.ConnectionClosed += Client_ConnectionClosed;
                         if (newClient.Connect(prefix + "_" + i, prefix + "_User_" + i, prefix + "_PwdPASSWORD_PLACEHOLDER_" + i) == 0)
                         {
-                            client = newClient;
                             lastError = null;
                             string[] topics = IsTray ? TrayTopics : AppTopics;
-                            client.Subscribe(topics, topics.Select(t => (byte)0).ToArray());
+                            newClient.Subscribe(topics, topics.Select(t => (byte)0).ToArray());
                             if (stopped)
                             {
                                 newClient.Disconnect();
                                 break;
                             }
-                            _ClientConnectionEvent?.Invoke(true);
+                            // Connected turns true together with taking the handlers, so a handler
+                            // added meanwhile is told once, after the subscriptions.
+                            Action<bool> handlers;
+                            lock (_InstanceLock)
+                            {
+                                client = newClient;
+                                handlers = _ClientConnectionEvent;
+                            }
+                            handlers?.Invoke(true);
                         }
                     }
                     catch (Exception e)
@@ -226,6 +235,17 @@ namespace UWP_Refactor.DataService
         }
 
         /// <summary>
+        /// Lets the publishes already asked for go out before the link closes.
+        /// </summary>
+        private void FlushPublishes()
+        {
+            lock (_PublishLock)
+            {
+                _PublishChain.Wait(2000);
+            }
+        }
+
+        /// <summary>
         /// Closes the link for good: no reconnect follows.
         /// </summary>
         public void Disconnect()
@@ -233,6 +253,7 @@ namespace UWP_Refactor.DataService
             stopped = true;
             try
             {
+                FlushPublishes();
                 client?.Disconnect();
             }
             catch (Exception)
@@ -248,6 +269,7 @@ namespace UWP_Refactor.DataService
             {
                 if (Connected)
                 {
+                    FlushPublishes();
                     client.Disconnect();
                 }
             }
