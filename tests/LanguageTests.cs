@@ -1,7 +1,7 @@
 using UWP_Refactor.ViewModels;
 using Xunit;
 
-// GamingCenterU's language switch (job 11): the view models read GamingCenterU.Resources.<lang> from their own
+// GamingCenterU's language switch: the view models read GamingCenterU.Resources.<lang> from their own
 // assembly; the view models subscribe to the data service, so the broker runs.
 [Collection("Broker")]
 public class LanguageTests

@@ -24,6 +24,9 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
     }
 
     readonly List<MqttClient> clients = new List<MqttClient>();
+    readonly BrokerFixture broker;
+
+    public ViewModelTests(BrokerFixture broker) { this.broker = broker; }
 
     public void Dispose()
     {
@@ -60,11 +63,12 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
     }
 
     [Fact]
-    public void SendNumbersTopicToServerPublishesEachCommandInOrder()
+    public void PublishesGoOutInOrderAndWaitForTheLink()
     {
         var listener = Plugin(18);
         var received = new BlockingCollection<string>();
-        listener.MqttMsgPublishReceived += (s, e) => { if (e.Message.Length > 0) received.Add(e.Topic + " " + Encoding.UTF8.GetString(e.Message)); };
+        MqttClient.MqttMsgPublishEventHandler collect = (s, e) => { if (e.Message.Length > 0) received.Add(e.Topic + " " + Encoding.UTF8.GetString(e.Message)); };
+        listener.MqttMsgPublishReceived += collect;
         string[] topics = { "Setting/Control", "System/Control", "Customize/Control", "Test/Probe" };
         listener.Subscribe(topics, new byte[] { 0, 0, 0, 0 });
         listener.Publish("Test/Probe", Utf8("{}"), 0, false);
@@ -90,6 +94,24 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
         {
             // the view model publishes its commands retained; an empty retained message clears them
             foreach (var topic in topics) listener.Publish(topic, new byte[0], 0, true);
+        }
+
+        // MainWindow's start-up message, sent while the link is down, goes out once the broker is back
+        broker.Stop();
+        Assert.True(BrokerFixture.Wait(() => !MQTTDatsService.Instance.Connected));
+        MainPageViewModel.CreateInstance.SendTopicToServer("System/Control", new { Time = "start" }, true);
+        broker.Start();
+        var late = Plugin(19);
+        late.MqttMsgPublishReceived += collect;
+        late.Subscribe(new[] { "System/Control" }, new byte[] { 0 });
+        try
+        {
+            Assert.True(received.TryTake(out got, 5000));
+            Assert.Equal("System/Control {\"Time\":\"start\"}", got);
+        }
+        finally
+        {
+            late.Publish("System/Control", new byte[0], 0, true);
         }
     }
 

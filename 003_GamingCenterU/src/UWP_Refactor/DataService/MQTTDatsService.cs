@@ -197,7 +197,7 @@ namespace UWP_Refactor.DataService
 
         /// <summary>
         /// Returns at once; publishes run one after another in call order. save sets the retain flag.
-        /// Nothing is sent while the broker is not connected.
+        /// A publish asked for while the broker is not connected waits for the link and goes out then.
         /// </summary>
         public void PublishTopic(string topic, object data, bool save)
         {
@@ -208,6 +208,10 @@ namespace UWP_Refactor.DataService
                     try
                     {
                         string json = await Json.StringifyAsync(data);
+                        while (!Connected && !stopped)
+                        {
+                            await Task.Delay(100);
+                        }
                         client.Publish(topic, Encoding.UTF8.GetBytes(json), 0, save);
                     }
                     catch (Exception e)

@@ -107,7 +107,7 @@ namespace UWP_Refactor.Models
     }
 
     /// <summary>
-    /// Values 4 to 8 (ToList().Skip(3).Take(5)) are the five display modes in the order of the
+    /// Values 3 to 7 (ToList().Skip(3).Take(5)) are the five display modes in the order of the
     /// display-mode radio buttons: STANDARD, GAMING, VIDEO, READ, CUSTOMIZED.
     /// </summary>
     public enum SettingAciton
