@@ -34,8 +34,6 @@ namespace MQTT_SERVER
         private const string subkey = @"\OEM\GamingCenter2\";
         private const string filename = @"service.ini";
 
-        bool IfLocalhost = false;
-
         //Singleton Mode
         private MQTTServer()
         {
@@ -269,6 +267,7 @@ namespace MQTT_SERVER
             {
                 ConnectionValidator = c =>
                 {
+                    bool IfLocalhost = false;
                     string[] endpointstr = c.Endpoint.Split(':');
                     if (endpointstr.Count() > 0)
                     {
