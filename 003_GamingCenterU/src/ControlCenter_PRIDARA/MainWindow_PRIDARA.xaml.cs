@@ -215,7 +215,7 @@ namespace ControlCenter_PRIDARA
                             // The task runs on a pool thread, so the commands and page setup are
                             // marshalled to the UI thread. The break that follows returns a value
                             // below 200, so the timeout branch is skipped.
-                            Dispatcher?.BeginInvoke(new Action(() =>
+                            Dispatcher?.BeginInvoke(new Action(async () =>
                             {
                                 //連線成功
                                 List<Command> commands = new List<Command>();
@@ -234,7 +234,7 @@ namespace ControlCenter_PRIDARA
                                 rootFrame.Content = ControlCenter_PRIDARA.Views_Pridara.SettingView.CreateInstance;
 
                                 //休止一下讓讀取動畫呈現
-                                Thread.Sleep(1200);
+                                await Task.Delay(1200);
 
                                 this.Loading(false);
                             }), DispatcherPriority.Background);

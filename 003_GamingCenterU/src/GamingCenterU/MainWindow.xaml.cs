@@ -445,7 +445,7 @@ namespace GamingCenterU
                         if (ViewModel.ConnectionStatus)
                         {
 
-                            this.Dispatcher?.BeginInvoke((Action)(() =>
+                            this.Dispatcher?.BeginInvoke((Action)(async () =>
                             {
                                 // The initial status requests go out as one batch once the service
                                 // is connected. The order here is the order passed to
@@ -463,7 +463,7 @@ namespace GamingCenterU
                                 // SettingView is the first page shown, which matches CurrentPage's
                                 // initial value.
                                 rootFrame.Content = Views.SettingView.CreateInstance;
-                                Thread.Sleep(2500);
+                                await Task.Delay(2500);
                                 Loading(false);
 
                             }), DispatcherPriority.Background);
