@@ -770,7 +770,7 @@ namespace GamingCenterU.Views
             }
             catch
             {
-
+                InitlizationKeyboard();
             }
         }
         private async void InitlizationKeyboard(List<List<string>> colorTable=null)
