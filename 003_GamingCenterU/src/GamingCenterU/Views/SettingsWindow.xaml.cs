@@ -446,13 +446,16 @@ namespace GamingCenterU.Views
             }
         }
 
+        private bool lightEffectRunning = false;
+
         private void RunLightEffect(bool runEffect)
         {
+            lightEffectRunning = runEffect;
             Random rnd = new Random(DateTime.Now.Second);
             this.Dispatcher?.BeginInvoke((Action)(async () =>
             {
                 int lighIndex = 1;
-                while (runEffect)
+                while (runEffect && lightEffectRunning)
                 {
                     int selectIndex1 = rnd.Next(1, 10);
                     int selectIndex2 = rnd.Next(1, 10);
@@ -460,6 +463,7 @@ namespace GamingCenterU.Views
                     var light2String = "light" + selectIndex2.ToString() + ".png";
                     lighIndex++;
                     if (lighIndex == 11) lighIndex = 1;
+                    await Task.Delay(150);
                 }
             }), DispatcherPriority.Background);
         }
