@@ -1880,10 +1880,10 @@ namespace UWP_Refactor.ViewModels
         private  SemaphoreSlim LightsemporeSlim = new SemaphoreSlim(1, 1);
         private  Stopwatch stopwatch = new Stopwatch();
         /// <summary>
-        /// Holds only the newest command that arrived while busy. Each new one replaces the
-        /// previous, so intermediate values are dropped.
+        /// Holds the newest command per topic that arrived while busy. A new one on the same
+        /// topic replaces the previous, so intermediate values are dropped.
         /// </summary>
-        private  dynamic LastCommand = null;
+        private readonly List<KeyValuePair<string, object>> ParkedCommands = new List<KeyValuePair<string, object>>();
         // Mqtt Server client
         public async void SendTopicToServer(string topic, object data)
         {
@@ -1893,7 +1893,8 @@ namespace UWP_Refactor.ViewModels
             // parked, 30 replaces it, and 30 is published once the slot frees.
             if (LightsemporeSlim.CurrentCount == 0)
             {
-                LastCommand = new { topic, data };
+                ParkedCommands.RemoveAll(c => c.Key == topic);
+                ParkedCommands.Add(new KeyValuePair<string, object>(topic, data));
                 return;
             }
 #endregion
@@ -1928,12 +1929,13 @@ namespace UWP_Refactor.ViewModels
                 _CommadStatus = true;
 
                 // 重要的指令不應該被剔除
-                if (LastCommand != null)
+                if (ParkedCommands.Count > 0)
                 {
-                    // The resend is not awaited and runs up to its own delay first. Its arguments
-                    // are read before LastCommand is cleared.
-                    SendTopicToServer(LastCommand.topic, LastCommand.data);
-                    LastCommand = null;
+                    // The resend is not awaited and runs up to its own delay first. The command
+                    // is taken off the list before it is resent.
+                    var next = ParkedCommands[0];
+                    ParkedCommands.RemoveAt(0);
+                    SendTopicToServer(next.Key, next.Value);
                 }
 #endregion
             }

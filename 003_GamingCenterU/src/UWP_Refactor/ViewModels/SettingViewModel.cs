@@ -1411,28 +1411,24 @@ namespace UWP_Refactor.ViewModels
         private SemaphoreSlim SettingsemporeSlim = new SemaphoreSlim(1, 1);
         Stopwatch stopwatch = new Stopwatch();
         /// <summary>
-        /// Holds the newest command that arrived during a send window; later arrivals overwrite it.
+        /// Holds the newest command per topic that arrived during a send window; a later arrival on
+        /// the same topic overwrites it.
         /// </summary>
-        dynamic LastCommand = null;
+        readonly List<KeyValuePair<string, object>> ParkedCommands = new List<KeyValuePair<string, object>>();
         /// <summary>
         /// Sends one command at a throttled pace. Only one publish is in flight at a time, and it
         /// keeps the slot for 300 ms after publishing. Calls that arrive in the meantime don't
-        /// queue: each one overwrites the single pending command, so only the latest is sent
-        /// afterwards. Example: A at 0 ms, B at 100 ms and C at 200 ms give A published at 0 ms and
-        /// C at about 300 ms; B is never sent.
+        /// queue: each one overwrites the pending command on its topic, so only the latest per topic
+        /// is sent afterwards. Example: A at 0 ms, B at 100 ms and C at 200 ms on one topic give A
+        /// published at 0 ms and C at about 300 ms; B is never sent.
         /// </summary>
         public async void SendTopicToServer(string topic, object data)
         {
             // A count of zero means another call is inside its publish-and-delay window.
             if (SettingsemporeSlim.CurrentCount == 0)
             {
-                // This anonymous object is read back through dynamic in the finally block, so its
-                // members must keep the names topic and data.
-                LastCommand = new
-                {
-                    topic = topic,
-                    data = data,
-                };
+                ParkedCommands.RemoveAll(c => c.Key == topic);
+                ParkedCommands.Add(new KeyValuePair<string, object>(topic, data));
                 return;
             }
             else
@@ -1473,14 +1469,12 @@ namespace UWP_Refactor.ViewModels
                 // window.
                 _CommadStatus = true;
 
-                if (LastCommand != null)
+                if (ParkedCommands.Count > 0)
                 {
-                    // LastCommand is read before it is cleared below; clearing it first would
-                    // leave nothing to send. When this call returns, the re-send is already
-                    // waiting out its own delay, so the clearing below only drops the command that
-                    // was just sent.
-                    SendTopicToServer(LastCommand.topic, LastCommand.data);
-                    LastCommand = null;
+                    // The command is taken off the list before it is re-sent.
+                    var next = ParkedCommands[0];
+                    ParkedCommands.RemoveAt(0);
+                    SendTopicToServer(next.Key, next.Value);
                 }
             }
         }
