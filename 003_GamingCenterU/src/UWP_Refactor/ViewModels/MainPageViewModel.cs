@@ -602,18 +602,21 @@ namespace UWP_Refactor.ViewModels
         }
         public async void SendTopicToServer(string topic, object data, bool save = true)
         {
-            // Cleared before publishing and restored only after PublishTopic returns without
-            // throwing.
+            // Cleared before publishing and restored once the publish attempt has finished,
+            // whether or not it succeeded.
             _CommadStatus = false;
             try
             {
                 if(mQTTDatsService != null)
                 {
                     mQTTDatsService.PublishTopic(topic, data, save);
-                    _CommadStatus = true;
                 }
             }
             catch { }
+            finally
+            {
+                _CommadStatus = true;
+            }
         }
         #endregion
     }
