@@ -43,7 +43,7 @@ namespace UWP_Refactor.ViewModels
 				int Hour = Convert.ToInt32(timeFormat.ToString()) / 60;
 				int Minute = Convert.ToInt32(timeFormat.ToString()) % 60;
 				string strMinutes = rem?.GetString("strMinutes");
-				return Hour + " " + strMinutes;
+				return $"{Hour} {rem?.GetString("strDiskHour")} {Minute} {strMinutes}";
 			}
 			else
 			{
