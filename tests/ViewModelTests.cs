@@ -116,6 +116,44 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
     }
 
     [Fact]
+    public void CommandsParkedWhileAPublishIsBusyAreAllSentPerTopic()
+    {
+        var listener = Plugin(16);
+        var received = new BlockingCollection<string>();
+        listener.MqttMsgPublishReceived += (s, e) => { if (e.Message.Length > 0) received.Add(e.Topic + " " + Encoding.UTF8.GetString(e.Message)); };
+        string[] topics = { "MyRgbLightbar/Control", "Customize/Control", "Keyboard/Ctrl", "Setting/Control", "Test/Probe" };
+        listener.Subscribe(topics, new byte[] { 0, 0, 0, 0, 0 });
+        listener.Publish("Test/Probe", Utf8("{}"), 0, false);
+        string got;
+        Assert.True(received.TryTake(out got, 5000));
+        Assert.True(BrokerFixture.Wait(() => MQTTDatsService.Instance.Connected));
+
+        // SettingView's load through LightViewModel and SettingViewModel: the first command of each
+        // takes the 300 ms slot, the two after it wait on their own topics, and the newest per topic wins
+        var expected = new List<string>();
+        foreach (var send in new Action<string, object>[] { LightViewModel.CreateInstance.SendTopicToServer, SettingViewModel.CreateInstance.SendTopicToServer })
+        {
+            send("MyRgbLightbar/Control", new { Topic = "GETSTATUS" });
+            send("Customize/Control", new { Topic = "GETSUPPORT" });
+            send("Setting/Control", new { Topic = "OLD" });
+            send("Setting/Control", new { Topic = "GETSTATUS" });
+            expected.AddRange(new[] { "MyRgbLightbar/Control {\"Topic\":\"GETSTATUS\"}", "Customize/Control {\"Topic\":\"GETSUPPORT\"}", "Setting/Control {\"Topic\":\"GETSTATUS\"}" });
+        }
+        try
+        {
+            var all = new List<string>();
+            while (received.TryTake(out got, 3000)) all.Add(got);
+            all.Sort(StringComparer.Ordinal);
+            expected.Sort(StringComparer.Ordinal);
+            Assert.Equal(expected, all);
+        }
+        finally
+        {
+            foreach (var topic in topics) listener.Publish(topic, new byte[0], 0, true);
+        }
+    }
+
+    [Fact]
     public void SavedSettingIsReadBackAndAKeyNeverSavedReadsAsDefault()
     {
         string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Settings", "KeyboardSwitch.xml");
@@ -127,10 +165,11 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
             viewModel.SavePoweSwitch();
             Assert.True(BrokerFixture.Wait(() => SettingsStorageExtensions.ReadAsync<bool>("KeyboardSwitch").Result));
 
-            // the view model's own start-up read, as its constructor runs it
+            // the view model's own start-up read, as its constructor runs it; read again on each poll,
+            // as the constructor's own read, made before the save, may still land late
             viewModel.KEYBOARDSwitch = false;
-            typeof(LightViewModel).GetMethod("InitalizeKeyboardSwtich", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewModel, null);
-            Assert.True(BrokerFixture.Wait(() => viewModel.KEYBOARDSwitch));
+            var startUpRead = typeof(LightViewModel).GetMethod("InitalizeKeyboardSwtich", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.True(BrokerFixture.Wait(() => { startUpRead.Invoke(viewModel, null); return viewModel.KEYBOARDSwitch; }));
 
             string neverSaved = "NeverSaved_" + Guid.NewGuid().ToString("N");
             Assert.Null(SettingsStorageExtensions.ReadAsync<string>(neverSaved).Result);
