@@ -121,8 +121,8 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
         var listener = Plugin(16);
         var received = new BlockingCollection<string>();
         listener.MqttMsgPublishReceived += (s, e) => { if (e.Message.Length > 0) received.Add(e.Topic + " " + Encoding.UTF8.GetString(e.Message)); };
-        string[] topics = { "MyRgbLightbar/Control", "Customize/Control", "Keyboard/Ctrl", "Setting/Control", "Test/Probe" };
-        listener.Subscribe(topics, new byte[] { 0, 0, 0, 0, 0 });
+        string[] topics = { "MyRgbLightbar/Control", "Customize/Control", "Setting/Control", "Test/Probe" };
+        listener.Subscribe(topics, new byte[] { 0, 0, 0, 0 });
         listener.Publish("Test/Probe", Utf8("{}"), 0, false);
         string got;
         Assert.True(received.TryTake(out got, 5000));
