@@ -99,10 +99,17 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void FWBufferWritesThroughNvramVariable()
+    public void FWBufferWritesThroughNvramVariableForTheServiceOwnClientsOnly()
     {
         Account("MyKeyboard", 3).Publish("Service/FWBuffer", Utf8("{\"mode\":\"UInt16\",\"name\":\"TestFwVar\",\"data\":4660}"), 1, false);
         Assert.True(BrokerFixture.Wait(() => Equals(NvramVariable.GetFwVarsBuf("TestFwVar"), (ushort)4660)));
+
+        // a remote login, as Service/SetPassword records it, writes no firmware variable
+        string password = Guid.NewGuid().ToString("N");
+        Account("UWPClient", FreeUwp).Publish("Service/SetPassword", Utf8("{\"username\":\"remote\",\"password\":\"" + password + "\"}"), 1, false);
+        Assert.True(BrokerFixture.Wait(() => Connect("AnyId", "remote", StringEncrypt.aesEncryptBase64(password, "<DECRYPT_KEY>"), RemoteRelay()) == 0));
+        clients[clients.Count - 1].Publish("Service/FWBuffer", Utf8("{\"mode\":\"UInt16\",\"name\":\"RemoteFwVar\",\"data\":1}"), 1, false);
+        Assert.False(BrokerFixture.Wait(() => NvramVariable.GetFwVarsBuf("RemoteFwVar") != null, 1000));
     }
 
     [Fact]

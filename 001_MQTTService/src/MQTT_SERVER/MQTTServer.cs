@@ -387,7 +387,7 @@ namespace MQTT_SERVER
                             ClientMessage(e.ClientId, e.ApplicationMessage.Topic, Encoding.UTF8.GetString(e.ApplicationMessage.Payload));
                         }
                     }
-                    else if (e.ApplicationMessage.Topic.Contains("Service/FWBuffer"))
+                    else if (c_u.ContainsKey(e.ClientId) && e.ApplicationMessage.Topic.Contains("Service/FWBuffer"))
                     {
                         dynamic data = await Json.ToObjectAsync<dynamic>(Encoding.UTF8.GetString(e.ApplicationMessage.Payload));
 
