@@ -154,6 +154,35 @@ public class ViewModelTests : IDisposable, IClassFixture<ViewModelTests.ViewMode
     }
 
     [Fact]
+    public void GamerOnActionsGoOutOneAfterAnother()
+    {
+        var listener = Plugin(15);
+        var received = new BlockingCollection<string>();
+        // live messages only: an earlier test's retained command on Setting/Control may still be held
+        listener.MqttMsgPublishReceived += (s, e) => { if (e.Message.Length > 0 && !e.Retain) received.Add(Encoding.UTF8.GetString(e.Message)); };
+        listener.Subscribe(new[] { "Setting/Control", "Test/Probe" }, new byte[] { 0, 0 });
+        listener.Publish("Test/Probe", Utf8("{}"), 0, false);
+        string got;
+        Assert.True(received.TryTake(out got, 5000));
+        Assert.True(BrokerFixture.Wait(() => MQTTDatsService.Instance.Connected));
+
+        // SettingView's GamerOn batch, started here off the UI thread: the later items wait for the send window
+        SettingViewModel.CreateInstance.SendNumbersTopicToServer("Setting/Control", new List<SettingAciton> { SettingAciton.WINKEY_LOCK, SettingAciton.DISPLAY_GAMING_MODE, SettingAciton.GETSTATUS });
+        try
+        {
+            foreach (var action in new[] { "WINKEY_LOCK", "DISPLAY_GAMING_MODE", "GETSTATUS" })
+            {
+                Assert.True(received.TryTake(out got, 5000));
+                Assert.Equal("{\"Action\":\"" + action + "\"}", got);
+            }
+        }
+        finally
+        {
+            listener.Publish("Setting/Control", new byte[0], 0, true);
+        }
+    }
+
+    [Fact]
     public void SavedSettingIsReadBackAndAKeyNeverSavedReadsAsDefault()
     {
         string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "Settings", "KeyboardSwitch.xml");

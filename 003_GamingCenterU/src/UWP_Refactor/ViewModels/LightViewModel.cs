@@ -1833,7 +1833,7 @@ namespace UWP_Refactor.ViewModels
         /// _CommadStatus is false while SendTopicToServer holds its slot and waits out the 300 ms
         /// gap. SendNumbersTopicToServer polls it.
         /// </summary>
-        private   object _CommandLock = new object();
+        private   SemaphoreSlim _CommandLock = new SemaphoreSlim(1, 1);
         private  Boolean _CommadStatus = true;
         // 禁止mqtt 重複發送指令而erors
         public async void SendNumbersTopicToServer(Dictionary<string, object> cmdList)
@@ -1844,7 +1844,7 @@ namespace UWP_Refactor.ViewModels
             {
                 // Each entry waits up to 300 ms for the lock. If the lock is not obtained, that
                 // entry is skipped and the loop moves on to the next.
-                if (Monitor.TryEnter(_CommandLock, 300))
+                if (await _CommandLock.WaitAsync(300))
                 {
                     try
                     {
@@ -1866,7 +1866,7 @@ namespace UWP_Refactor.ViewModels
                     }
                     finally
                     {
-                        Monitor.Exit(_CommandLock);
+                        _CommandLock.Release();
                     }
                 }
 

@@ -376,7 +376,7 @@ namespace UWP_Refactor.ViewModels
         /// return to true before sending the next command.
         /// </summary>
         private bool _CommadStatus = true;
-        private object _CommandLock = new object();
+        private SemaphoreSlim _CommandLock = new SemaphoreSlim(1, 1);
         #region Singleton Pattern
 
         private MainPageViewModel()
@@ -581,7 +581,7 @@ namespace UWP_Refactor.ViewModels
             {
                 // Each command waits up to 800 ms for the lock. If the lock is not taken in that
                 // time, that command is dropped and the loop moves on to the next one.
-                if(Monitor.TryEnter(_CommandLock,800))
+                if(await _CommandLock.WaitAsync(800))
                 {
                     try
                     {
@@ -595,7 +595,7 @@ namespace UWP_Refactor.ViewModels
                     }
                     finally
                     {
-                        Monitor.Exit(_CommandLock);
+                        _CommandLock.Release();
                     }
                 }
             }

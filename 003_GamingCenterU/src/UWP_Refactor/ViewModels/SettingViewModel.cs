@@ -72,7 +72,7 @@ namespace UWP_Refactor.ViewModels
         /// Serialises the items of SendNumbersTopicToServer; each item takes and releases it
         /// separately.
         /// </summary>
-        private object _GamerLock = new object();
+        private SemaphoreSlim _GamerLock = new SemaphoreSlim(1, 1);
 
         private bool _SingleColorKBBLSwitch;
         public bool SingleColorKBBLSwitch
@@ -1378,7 +1378,7 @@ namespace UWP_Refactor.ViewModels
             foreach (var item in cmdList)
             {
                 // An item whose lock can't be taken within 200 ms is skipped, not retried.
-                if (Monitor.TryEnter(_GamerLock, 200))
+                if (await _GamerLock.WaitAsync(200))
                 {
                     try
                     {
@@ -1400,7 +1400,7 @@ namespace UWP_Refactor.ViewModels
                     }
                     finally
                     {
-                        Monitor.Exit(_GamerLock);
+                        _GamerLock.Release();
                     }
                 }
             }
