@@ -436,8 +436,8 @@ namespace ControlCenter_PRIDARA
                 window.ShowDialog();
             }
 
-            _viewModel.MqttDisconncet();
             Close();
+            _viewModel.MqttDisconncet();
         }
 
         private void window_MouseMove(object sender, MouseEventArgs e)

@@ -787,16 +787,16 @@ namespace GamingCenterU
         }
         private void Window_Closed_ByCustom(object sender, MouseButtonEventArgs e)
         {
-            // While hints are still enabled, the ShowNext dialog is shown before disconnecting and
-            // closing.
+            // While hints are still enabled, the ShowNext dialog is shown before closing and
+            // disconnecting.
             if (_NavationNext)
             {
                 var condition = new ShowNext();
                     condition.ShowDialog();
                     
             }
-            _viewModel.MqttDisconncet();
             this.Close();
+            _viewModel.MqttDisconncet();
         }
 
         private void ToolBar_Loaded(object sender, RoutedEventArgs e)
